@@ -579,6 +579,10 @@ namespace DownLoadPrintDll
                                                 format.SubStrings[i].Value = CustomerId.ToString();
                                                 break;
 
+                                            case "CustomerSN":
+                                                format.SubStrings[i].Value = CustomerSN.ToString();
+                                                break;
+
                                             case "CreateDate":
                                                 format.SubStrings[i].Value = CrtDate.ToString();
                                                 break;
