@@ -1,3 +1,5 @@
+using System.Configuration;
+
 namespace DownLoadPrintDll.Common
 {
     /// <summary>
@@ -47,7 +49,7 @@ namespace DownLoadPrintDll.Common
         {
             get
             {
-                return "203.0.113.10";
+                return ConfigurationManager.AppSettings[DBSERVER] ?? "203.0.113.10";
             }
         }
         public string DBName
@@ -82,7 +84,7 @@ namespace DownLoadPrintDll.Common
             // Returned with its trailing backslash, so callers can append a file name directly.
             get
             {
-                return @"D:\";
+                return ConfigurationManager.AppSettings[TEMPLATESAVEPATH] ?? @"D:\";
             }
         }
 
@@ -97,8 +99,9 @@ namespace DownLoadPrintDll.Common
 
         #region ConstMembers
         /// <summary>
-        /// These keys are not read by any property here. Every value above is returned as a fixed
-        /// literal.
+        /// appSettings keys. DBServer and TemplateSavePath are read with DBSERVER and
+        /// TEMPLATESAVEPATH and keep their literal when the key is absent. The other values above
+        /// are returned as fixed literals.
         /// </summary>
         private const string CONNECTIONSTRING = "ConnectionString";
         private const string DBSERVER = "DBServer";
