@@ -284,7 +284,8 @@ namespace SqlServer
 
         /// <summary>
         /// Writes COLMETADATA and one ROW per row, and returns the row count. Each column's type
-        /// comes from its values; a column whose values are of several kinds goes as text.
+        /// comes from its values; a column whose values are of several kinds goes as text, and a
+        /// text column's values are turned into strings once, here.
         /// </summary>
         private static long WriteResultSet(BinaryWriter w, SqliteDataReader reader)
         {
@@ -316,7 +317,11 @@ namespace SqlServer
                 {
                     foreach (object[] row in rows)
                     {
-                        longText[c] |= !(row[c] is DBNull) && Convert.ToString(row[c], CultureInfo.InvariantCulture).Length > 4000;
+                        if (!(row[c] is DBNull))
+                        {
+                            row[c] = Convert.ToString(row[c], CultureInfo.InvariantCulture);
+                            longText[c] |= ((string)row[c]).Length > 4000;
+                        }
                     }
                 }
             }
@@ -374,7 +379,7 @@ namespace SqlServer
                             WritePlp(w, isNull ? null : (byte[])value);
                             break;
                         default:
-                            byte[] text = isNull ? null : Encoding.Unicode.GetBytes(Convert.ToString(value, CultureInfo.InvariantCulture));
+                            byte[] text = isNull ? null : Encoding.Unicode.GetBytes((string)value);
                             if (longText[c])
                             {
                                 WritePlp(w, text);
