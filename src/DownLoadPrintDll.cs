@@ -447,10 +447,20 @@ namespace DownLoadPrintDll
                                 // CreateNew throws if the file already exists, and that is
                                 // reported through the catch.
                                 FileStream newFile = new FileStream(TemplatePath, FileMode.CreateNew);
-                                BinaryWriter stream = new BinaryWriter(newFile);
-                                stream.Write(buffer, 0, buffer.Length);
-                                newFile.Close();
-                                stream.Close();
+                                try
+                                {
+                                    using (BinaryWriter stream = new BinaryWriter(newFile))
+                                    {
+                                        stream.Write(buffer, 0, buffer.Length);
+                                    }
+                                }
+                                catch
+                                {
+                                    // The writer has closed the file. A partial file would be
+                                    // reused by every later call, so it is removed.
+                                    File.Delete(TemplatePath);
+                                    throw;
+                                }
                             }
                         }
                         else

@@ -97,13 +97,15 @@ namespace DownLoadPrintDll.Common
                 this.OpenDatabase();
                 result = com.ExecuteNonQuery();
                 com.Dispose();
-                // If ExecuteNonQuery throws, these cleanup calls are skipped and the connection
-                // stays open until the next OpenDatabase or finalization.
-                this.CloseDatabase();
             }
             catch (Exception e)
             {
                 throw new ArgumentException(e.Message);
+            }
+            finally
+            {
+                // Closed even when the statement fails, so a later call can set ConnectionString.
+                this.CloseDatabase();
             }
             return result;
         }
@@ -197,11 +199,14 @@ namespace DownLoadPrintDll.Common
                 this.OpenDatabase();
                 result = com.ExecuteScalar();
                 com.Dispose();
-                this.CloseDatabase();
             }
             catch (Exception e)
             {
                 throw new ArgumentException(e.Message);
+            }
+            finally
+            {
+                this.CloseDatabase();
             }
             return result;
         }

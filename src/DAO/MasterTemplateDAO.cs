@@ -125,9 +125,8 @@ namespace DownLoadPrintDll.DAO
                 param[4] = new SqlParameter();
                 param[4].ParameterName = "BartenderFile";
                 param[4].SqlDbType = SqlDbType.VarBinary;
-                // A null file is passed through as is. SqlParameter with a null Value sends no
-                // value rather than DBNull.
-                param[4].Value = objMasterTemplate.BartenderFile;
+                // A null Value would count as not supplied, so a missing file is sent as NULL.
+                param[4].Value = (object)objMasterTemplate.BartenderFile ?? DBNull.Value;
 
                 param[5] = new SqlParameter();
                 param[5].ParameterName = "CreateUser";
@@ -188,12 +187,16 @@ namespace DownLoadPrintDll.DAO
                 // can set.
                 if (objMasterTemplate.InValidDate != DateTime.MaxValue)
                 {
-                    // The date is written as a culture-formatted string, so SQL Server has to
-                    // parse it in its own date format.
-                    strSql = strSql + " InValidDate = '" + objMasterTemplate.InValidDate.ToString() + "', ";
+                    // ISO 8601 ("s": yyyy-MM-ddTHH:mm:ss) reads the same whatever the client's
+                    // culture or the server's date format.
+                    strSql = strSql + " InValidDate = '" + objMasterTemplate.InValidDate.ToString("s") + "', ";
                 }
-                // Strips the trailing ", " left by the last SET item. If InValidDate is MaxValue,
-                // this instead cuts "T " from "SET " and the statement becomes invalid.
+                else
+                {
+                    // Left unchanged: the column is set to itself, so the SET list is never empty.
+                    strSql = strSql + " InValidDate = InValidDate, ";
+                }
+                // Strips the trailing ", " left by the last SET item.
                 strSql = strSql.Remove(strSql.Length - 2);
                 strSql += " WHERE 1 = 1 ";
                 // With no filter set, the UPDATE applies to every row of the table.

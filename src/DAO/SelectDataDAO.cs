@@ -206,6 +206,32 @@ namespace DownLoadPrintDll.DAO
 
                 // The procedure name comes from StoredProcedure, which must be set by the caller.
                 objds = dbLink.RunProc_ds(objSelectData.StoredProcedure, parameters);
+                // The output values are handed back on objSelectData. A NULL LabelCount keeps -1,
+                // and a NULL text comes back empty.
+                if (parameters[6].Value is int)
+                {
+                    objSelectData.LabelCount = (int)parameters[6].Value;
+                }
+                objSelectData.UpcValue = Convert.ToString(parameters[7].Value);
+                objSelectData.CustProductId = Convert.ToString(parameters[8].Value);
+                objSelectData.CustomerId = Convert.ToString(parameters[9].Value);
+                objSelectData.CustomerSN = Convert.ToString(parameters[10].Value);
+                objSelectData.CrtDate = Convert.ToString(parameters[11].Value);
+                objSelectData.ProviderCode = Convert.ToString(parameters[12].Value);
+                objSelectData.ProviderTag = Convert.ToString(parameters[13].Value);
+                objSelectData.AuthTag = Convert.ToString(parameters[14].Value);
+                objSelectData.UpcLabel1 = Convert.ToString(parameters[15].Value);
+                objSelectData.UpcLabel2 = Convert.ToString(parameters[16].Value);
+                objSelectData.UpcLabel3 = Convert.ToString(parameters[17].Value);
+                objSelectData.UpcLabel4 = Convert.ToString(parameters[18].Value);
+                objSelectData.UpcLabel5 = Convert.ToString(parameters[19].Value);
+                objSelectData.UpcLabel6 = Convert.ToString(parameters[20].Value);
+                objSelectData.UpcLabel7 = Convert.ToString(parameters[21].Value);
+                objSelectData.UpcLabel8 = Convert.ToString(parameters[22].Value);
+                objSelectData.UpcLabel9 = Convert.ToString(parameters[23].Value);
+                objSelectData.UpcLabel10 = Convert.ToString(parameters[24].Value);
+                objSelectData.AlertMesg = Convert.ToString(parameters[25].Value);
+                objSelectData.ErrMesg = Convert.ToString(parameters[26].Value);
                 return objds;
             }
             catch (Exception e)
