@@ -541,114 +541,111 @@ namespace DownLoadPrintDll
                             {
                                 if (format.SubStrings[i].Name == model[j].ToString().Trim())
                                 {
-                                    var key = relationData[j].ToString().Trim();
+                                    switch (relationData[j].ToString().Trim())
+                                    {
+                                        case "MasterTemplateID":
+                                            // Prints -1 if no template was found by DownLoad on
+                                            // this instance.
+                                            format.SubStrings[i].Value = masterTemplateID.ToString();
+                                            break;
 
-                                    if (key != null)
-                                        switch (key)
-                                        {
-                                            case "MasterTemplateID":
-                                                // Prints -1 if no template was found by DownLoad on
-                                                // this instance.
-                                                format.SubStrings[i].Value = masterTemplateID.ToString();
-                                                break;
+                                        case "ProductId":
+                                            format.SubStrings[i].Value = ProductId.ToString();
+                                            break;
 
-                                            case "ProductId":
-                                                format.SubStrings[i].Value = ProductId.ToString();
-                                                break;
+                                        case "UpcType":
+                                            format.SubStrings[i].Value = UpcType.ToString();
+                                            break;
 
-                                            case "UpcType":
-                                                format.SubStrings[i].Value = UpcType.ToString();
-                                                break;
+                                        case "WorkerNum":
+                                            format.SubStrings[i].Value = WorkerNum.ToString();
+                                            break;
 
-                                            case "WorkerNum":
-                                                format.SubStrings[i].Value = WorkerNum.ToString();
-                                                break;
+                                        case "TechNum":
+                                            format.SubStrings[i].Value = TechNum.ToString();
+                                            break;
 
-                                            case "TechNum":
-                                                format.SubStrings[i].Value = TechNum.ToString();
-                                                break;
+                                        case "Store":
+                                            format.SubStrings[i].Value = Store.ToString();
+                                            break;
 
-                                            case "Store":
-                                                format.SubStrings[i].Value = Store.ToString();
-                                                break;
+                                        case "LabelCount":
+                                            // Prints -1 unless LabelCount was set.
+                                            format.SubStrings[i].Value = LabelCount.ToString();
+                                            break;
 
-                                            case "LabelCount":
-                                                // Prints -1 unless LabelCount was set.
-                                                format.SubStrings[i].Value = LabelCount.ToString();
-                                                break;
+                                        case "UpcId":
+                                            format.SubStrings[i].Value = UpcValue.ToString();
+                                            break;
 
-                                            case "UpcId":
-                                                format.SubStrings[i].Value = UpcValue.ToString();
-                                                break;
+                                        case "CustProductId":
+                                            format.SubStrings[i].Value = CustProductId.ToString();
+                                            break;
 
-                                            case "CustProductId":
-                                                format.SubStrings[i].Value = CustProductId.ToString();
-                                                break;
+                                        case "CustomerId":
+                                            format.SubStrings[i].Value = CustomerId.ToString();
+                                            break;
 
-                                            case "CustomerId":
-                                                format.SubStrings[i].Value = CustomerId.ToString();
-                                                break;
+                                        case "CustomerSN":
+                                            format.SubStrings[i].Value = CustomerSN.ToString();
+                                            break;
 
-                                            case "CustomerSN":
-                                                format.SubStrings[i].Value = CustomerSN.ToString();
-                                                break;
+                                        case "CreateDate":
+                                            format.SubStrings[i].Value = CrtDate.ToString();
+                                            break;
 
-                                            case "CreateDate":
-                                                format.SubStrings[i].Value = CrtDate.ToString();
-                                                break;
+                                        case "ProviderCode":
+                                            format.SubStrings[i].Value = ProviderCode.ToString();
+                                            break;
 
-                                            case "ProviderCode":
-                                                format.SubStrings[i].Value = ProviderCode.ToString();
-                                                break;
+                                        case "ProviderTag":
+                                            format.SubStrings[i].Value = ProviderTag.ToString();
+                                            break;
 
-                                            case "ProviderTag":
-                                                format.SubStrings[i].Value = ProviderTag.ToString();
-                                                break;
+                                        case "AuthTag":
+                                            format.SubStrings[i].Value = AuthTag.ToString();
+                                            break;
 
-                                            case "AuthTag":
-                                                format.SubStrings[i].Value = AuthTag.ToString();
-                                                break;
+                                        case "UpcLabel1":
+                                            format.SubStrings[i].Value = UpcLabel1.ToString();
+                                            break;
 
-                                            case "UpcLabel1":
-                                                format.SubStrings[i].Value = UpcLabel1.ToString();
-                                                break;
+                                        case "UpcLabel2":
+                                            format.SubStrings[i].Value = UpcLabel2.ToString();
+                                            break;
 
-                                            case "UpcLabel2":
-                                                format.SubStrings[i].Value = UpcLabel2.ToString();
-                                                break;
+                                        case "UpcLabel3":
+                                            format.SubStrings[i].Value = UpcLabel3.ToString();
+                                            break;
 
-                                            case "UpcLabel3":
-                                                format.SubStrings[i].Value = UpcLabel3.ToString();
-                                                break;
+                                        case "UpcLabel4":
+                                            format.SubStrings[i].Value = UpcLabel4.ToString();
+                                            break;
 
-                                            case "UpcLabel4":
-                                                format.SubStrings[i].Value = UpcLabel4.ToString();
-                                                break;
+                                        case "UpcLabel5":
+                                            format.SubStrings[i].Value = UpcLabel5.ToString();
+                                            break;
 
-                                            case "UpcLabel5":
-                                                format.SubStrings[i].Value = UpcLabel5.ToString();
-                                                break;
+                                        case "UpcLabel6":
+                                            format.SubStrings[i].Value = UpcLabel6.ToString();
+                                            break;
 
-                                            case "UpcLabel6":
-                                                format.SubStrings[i].Value = UpcLabel6.ToString();
-                                                break;
+                                        case "UpcLabel7":
+                                            format.SubStrings[i].Value = UpcLabel7.ToString();
+                                            break;
 
-                                            case "UpcLabel7":
-                                                format.SubStrings[i].Value = UpcLabel7.ToString();
-                                                break;
+                                        case "UpcLabel8":
+                                            format.SubStrings[i].Value = UpcLabel8.ToString();
+                                            break;
 
-                                            case "UpcLabel8":
-                                                format.SubStrings[i].Value = UpcLabel8.ToString();
-                                                break;
+                                        case "UpcLabel9":
+                                            format.SubStrings[i].Value = UpcLabel9.ToString();
+                                            break;
 
-                                            case "UpcLabel9":
-                                                format.SubStrings[i].Value = UpcLabel9.ToString();
-                                                break;
-
-                                            case "UpcLabel10":
-                                                format.SubStrings[i].Value = UpcLabel10.ToString();
-                                                break;
-                                        }
+                                        case "UpcLabel10":
+                                            format.SubStrings[i].Value = UpcLabel10.ToString();
+                                            break;
+                                    }
                                 }
                             }
                         }

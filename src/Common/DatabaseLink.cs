@@ -85,10 +85,9 @@ namespace DownLoadPrintDll.Common
                 SqlCommand com = new SqlCommand(sql, this.m_SqlConn);
                 for (int i = 0; i < parameters.Length; i++)
                 {
-                    object obj = parameters[i];
                     // Every element must be a SqlParameter, or the cast throws
                     // InvalidCastException and that surfaces as ArgumentException.
-                    com.Parameters.Add((SqlParameter)obj);
+                    com.Parameters.Add((SqlParameter)parameters[i]);
                 }
                 if (isStoredProcedure)
                 {
@@ -189,8 +188,7 @@ namespace DownLoadPrintDll.Common
                 SqlCommand com = new SqlCommand(sql, this.m_SqlConn);
                 for (int i = 0; i < parameters.Length; i++)
                 {
-                    object obj = parameters[i];
-                    com.Parameters.Add((SqlParameter)obj);
+                    com.Parameters.Add((SqlParameter)parameters[i]);
                 }
                 if (isStoredProcedure)
                 {
