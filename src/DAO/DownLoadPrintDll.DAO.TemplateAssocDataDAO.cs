@@ -32,9 +32,9 @@ namespace DownLoadPrintDll.DAO
         /// <summary>
         /// 查询符合条件的条码模版关联数据
         /// </summary>
-        /// <param name="objTemplateAssocDate">[in] 用于数据库查询的条码模版关联数据</param>
+        /// <param name="objTemplateAssocData">[in] 用于数据库查询的条码模版关联数据</param>
         /// <returns>符合条件的条码模版关联数据 DataSet</returns>
-        public DataSet selectTemplateAssocData(clsTemplateAssocData objTemplateAssocDate)
+        public DataSet selectTemplateAssocData(clsTemplateAssocData objTemplateAssocData)
         {
             try
             {
@@ -49,38 +49,36 @@ namespace DownLoadPrintDll.DAO
                 // filter before it was added.
                 strSql += " WHERE 1 = 1 ";
                 // An ID of 0 or less means no filter on this column.
-                if (objTemplateAssocDate.TemplateAssocDataID > 0)
+                if (objTemplateAssocData.TemplateAssocDataID > 0)
                 {
-                    strSql += " AND TemplateAssocDataID = " + objTemplateAssocDate.TemplateAssocDataID;
+                    strSql += " AND TemplateAssocDataID = " + objTemplateAssocData.TemplateAssocDataID;
                 }
-                // The property is named RelationTabel, but the column it is compared with is
-                // RelationTable.
-                if (objTemplateAssocDate.RelationTabel != null && objTemplateAssocDate.RelationTabel != "")
+                if (objTemplateAssocData.RelationTable != null && objTemplateAssocData.RelationTable != "")
                 {
-                    strSql += " AND RelationTable = '" + EscapeSql(objTemplateAssocDate.RelationTabel.ToString())+"' ";
+                    strSql += " AND RelationTable = '" + EscapeSql(objTemplateAssocData.RelationTable.ToString())+"' ";
                 }
-                if (objTemplateAssocDate.RelationData != null && objTemplateAssocDate.RelationData != "")
+                if (objTemplateAssocData.RelationData != null && objTemplateAssocData.RelationData != "")
                 {
-                    strSql += " AND RelationData = '" + EscapeSql(objTemplateAssocDate.RelationData.ToString()) + "' ";
+                    strSql += " AND RelationData = '" + EscapeSql(objTemplateAssocData.RelationData.ToString()) + "' ";
                 }
-                if (objTemplateAssocDate.RelationName != null && objTemplateAssocDate.RelationName != "")
+                if (objTemplateAssocData.RelationName != null && objTemplateAssocData.RelationName != "")
                 {
-                    strSql += " AND RelationName = '" + EscapeSql(objTemplateAssocDate.RelationName.ToString()) + "' ";
+                    strSql += " AND RelationName = '" + EscapeSql(objTemplateAssocData.RelationName.ToString()) + "' ";
                 }
-                if (objTemplateAssocDate.UpcType != null && objTemplateAssocDate.UpcType != "")
+                if (objTemplateAssocData.UpcType != null && objTemplateAssocData.UpcType != "")
                 {
-                    strSql += " AND UpcType = '" + EscapeSql(objTemplateAssocDate.UpcType.ToString()) + "' ";
+                    strSql += " AND UpcType = '" + EscapeSql(objTemplateAssocData.UpcType.ToString()) + "' ";
                 }
                 // -1 is the default in clsTemplateAssocData and means no filter on the
                 // stored-procedure flag. Any other value is compared exactly.
-                if (objTemplateAssocDate.IsStoredProcedure != -1)
+                if (objTemplateAssocData.IsStoredProcedure != -1)
                 {
-                    strSql += " AND IsStoredProcedure = " + objTemplateAssocDate.IsStoredProcedure;
+                    strSql += " AND IsStoredProcedure = " + objTemplateAssocData.IsStoredProcedure;
                 }
                 // -1 means both valid and invalid rows are returned.
-                if (objTemplateAssocDate.Isvalid != -1)
+                if (objTemplateAssocData.Isvalid != -1)
                 {
-                    strSql += " AND Isvalid = " + objTemplateAssocDate.Isvalid;
+                    strSql += " AND Isvalid = " + objTemplateAssocData.Isvalid;
                 }
                 strSql += " ORDER BY TemplateAssocDataID ";
 
@@ -139,7 +137,7 @@ namespace DownLoadPrintDll.DAO
                 strSql += " VALUES( ";
                 // Every string field must be non-null, because ToString is called on each one and
                 // a null throws before any SQL is run.
-                strSql += " '"+ EscapeSql(objTemplateAssocData.RelationTabel.ToString()) +"', ";
+                strSql += " '"+ EscapeSql(objTemplateAssocData.RelationTable.ToString()) +"', ";
                 strSql += " '" + EscapeSql(objTemplateAssocData.RelationData.ToString()) + "', ";
                 strSql += " '" + EscapeSql(objTemplateAssocData.RelationName.ToString()) + "', ";
                 strSql += " '" + EscapeSql(objTemplateAssocData.UpcType.ToString()) + "', ";
@@ -179,9 +177,9 @@ namespace DownLoadPrintDll.DAO
                 {
                     strSql += " AND TemplateAssocDataID = " + objTemplateAssocData.TemplateAssocDataID;
                 }
-                if (objTemplateAssocData.RelationTabel != null && objTemplateAssocData.RelationTabel != "")
+                if (objTemplateAssocData.RelationTable != null && objTemplateAssocData.RelationTable != "")
                 {
-                    strSql += " AND RelationTable = '" + EscapeSql(objTemplateAssocData.RelationTabel.ToString()) + "' ";
+                    strSql += " AND RelationTable = '" + EscapeSql(objTemplateAssocData.RelationTable.ToString()) + "' ";
                 }
                 if (objTemplateAssocData.RelationData != null && objTemplateAssocData.RelationData != "")
                 {
@@ -234,9 +232,9 @@ namespace DownLoadPrintDll.DAO
                 {
                     strSql += " AND BTA.TemplateAssocDataID = " + objTemplateAssocData.TemplateAssocDataID;
                 }
-                if (objTemplateAssocData.RelationTabel != null && objTemplateAssocData.RelationTabel != "")
+                if (objTemplateAssocData.RelationTable != null && objTemplateAssocData.RelationTable != "")
                 {
-                    strSql += " AND BTA.RelationTable = '" + EscapeSql(objTemplateAssocData.RelationTabel.ToString()) + "' ";
+                    strSql += " AND BTA.RelationTable = '" + EscapeSql(objTemplateAssocData.RelationTable.ToString()) + "' ";
                 }
                 if (objTemplateAssocData.RelationData != null && objTemplateAssocData.RelationData != "")
                 {

@@ -18,11 +18,11 @@ namespace DownLoadPrintDll.DO
         /// Maps to the RelationTable column. An empty string means "no filter", and a null makes
         /// the insert throw.
         /// </summary>
-        private string relationTabel = string.Empty;
+        private string relationTable = string.Empty;
         /// <summary>
         /// 关联表名
         /// </summary>
-        public string RelationTabel { get { return relationTabel; } set { relationTabel = value; } }
+        public string RelationTable { get { return relationTable; } set { relationTable = value; } }
 
         private string relationData = string.Empty;
         /// <summary>
